@@ -1,0 +1,368 @@
+using System;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using System.Drawing;
+using WorkTix.Model;
+using WorkTix.Common;
+using WorkTix.License;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms.DataVisualization.Charting;
+
+namespace WorkTix.View
+{
+	public partial class frmReport : System.Windows.Forms.Form
+	{
+		private void cmdTXT_Click(object sender, EventArgs e)
+		{
+			string s1 = "   ";
+			string s2 = "      ";
+			string s3 = "         ";
+			string[] arr = {s1, s2, s3};
+			sfdExportFile.FileName = "WorkTix-Report-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".txt";
+			sfdExportFile.Filter = "Text File|*.txt";
+			sfdExportFile.DefaultExt = "txt";			
+			if (sfdExportFile.ShowDialog() == DialogResult.OK)
+			{
+				try
+				{
+					// The file is overwritten, not appended to.
+					TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+					
+					sw.WriteLine("WorkTix Report Generated at " + DateTime.Now);
+					sw.WriteLine("");
+					
+					// Calculate maximum width
+					int i = 0;
+					// i ends as the longest indented item text; with no items it stays 0 and
+					// nothing is padded.
+					foreach (ListViewItem item in lstLogEntriesDetailed.Items)
+					{
+						int width = item.Text.Length;
+						if (item.IndentCount > 0)
+						{
+							// Indent levels 1, 2 and 3 map to 3, 6 and 9 spaces; only IndentCount
+							// 0 to 3 is supported by arr. For example, "Coding" at level 2 has
+							// width 6 + 6 = 12.
+							width += arr[item.IndentCount - 1].Length;
+						}
+						
+						if (width > i)
+						{
+							i = width;
+						}
+					}
+					
+					// Only items that belong to a group are written, although the width above is
+					// taken over all items.
+					string indentation = "";
+					foreach (ListViewGroup group in lstLogEntriesDetailed.Groups)
+					{
+						// The project header is padded with dashes to the widest item width i. A
+						// header longer than i is written unpadded.
+						sw.WriteLine(("Project: " + group.Name).PadRight(i, '-'));
+						foreach (ListViewItem item in group.Items)
+						{
+							if (item.IndentCount > 0)
+							{
+								indentation = arr[item.IndentCount - 1];
+							}
+							else
+							{
+								indentation = "";
+							}
+							
+							// Items with more than two sub-items are not written.
+							if (item.SubItems.Count == 2)
+							{
+								// The text column is left-aligned to i characters and followed by
+								// one space, so values line up. With i = 12, "      Coding" fills
+								// the column exactly and its value starts at column 14.
+								sw.WriteLine(string.Format("{0,-" + i + "} {1}", indentation + item.Text, item.SubItems[1].Text));
+							}
+							else if (item.SubItems.Count == 1)
+							{
+								sw.WriteLine(string.Format("{0,-" + i + "}", indentation + item.Text));
+							}
+						}
+					}
+					
+					sw.Flush();
+					sw.Close();
+				}
+				catch (Exception ex)
+				{
+					DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdTXT_Click", "Error while exporting to txt. e=" + ex.ToString());
+					MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				}
+			}
+		}
+
+		private void cmdCSV_Click(object sender, EventArgs e)
+		{
+			// CSV, iCalendar and chart image export are available only when the license check
+			// passes; otherwise only a warning is shown.
+			if (LicControl.IsPlusFeatureAvailable(settings.SettingsFileCreated))
+			{
+				// Fields are written as they are, without quoting.
+				string delimiter = ";";
+				sfdExportFile.FileName = "WorkTix-Report-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".csv";
+				sfdExportFile.Filter = "CSV File|*.csv";
+				sfdExportFile.DefaultExt = "csv";
+				if (sfdExportFile.ShowDialog() == DialogResult.OK)
+				{
+					try
+					{
+						TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+						
+						// The header row ends with a line break after the last column; with no
+						// columns no header line is written at all.
+						for (int i = 0; i < lstLogEntriesSummary.Columns.Count; i++)
+						{
+							sw.Write(lstLogEntriesSummary.Columns[i].Text);
+							if (i == lstLogEntriesSummary.Columns.Count - 1)
+							{
+								sw.WriteLine("");
+							}
+							else
+							{
+								sw.Write(delimiter);
+							}
+						}
+						
+						foreach (ListViewItem item in lstLogEntriesSummary.Items)
+						{
+							// Each row uses its own sub-item count, so a row can have fewer fields
+							// than the header.
+							for (int k = 0; k < item.SubItems.Count; k++)
+							{
+								sw.Write(item.SubItems[k].Text);
+								if (k == item.SubItems.Count - 1)
+								{
+									sw.WriteLine("");
+								}
+								else
+								{
+									sw.Write(delimiter);
+								}
+							}
+						}
+						
+						sw.Flush();
+						sw.Close();
+					}
+					catch (Exception ex)
+					{
+						DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdCSV_Click", "Error while exporting to csv. e=" + ex.ToString());
+						MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					}
+				}
+			}
+			else
+			{
+				MessageBox.Show("This feature is not available in this limited unlicensed copy of WorkTix. Please enter a valid license key to enable this feature.", "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		private void cmdICS_Click(object sender, EventArgs e)
+		{
+			if (LicControl.IsPlusFeatureAvailable(settings.SettingsFileCreated))
+			{
+				sfdExportFile.FileName = "WorkTix-Report-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".ics";
+				sfdExportFile.Filter = "iCalendar File|*.ics";
+				sfdExportFile.DefaultExt = "ics";
+				if (sfdExportFile.ShowDialog() == DialogResult.OK)
+				{
+					try
+					{
+						TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+						
+						sw.WriteLine("BEGIN:VCALENDAR");
+						sw.WriteLine("VERSION:2.0");
+						
+						// Entries from every selected project within startTime to endTime are
+						// merged into one list and ordered by start time, so the calendar lists
+						// events chronologically across projects.
+						List<ProjectLogEntry> logs = selectedProjects.SelectMany(i => i.GetLogEntries(startTime, endTime)).OrderBy(entry => entry.start).ToList();
+						
+						foreach (ProjectLogEntry log in logs)
+						{
+							sw.WriteLine("BEGIN:VEVENT");
+							// The UID is built from hashes of the start time and the project name,
+							// so two entries of the same project with the same start get the same
+							// UID.
+							sw.WriteLine("UID:" + (GenericMethods.GetHashSha1(log.start.ToString()) + "." + GenericMethods.GetHashSha1(log.project.Name) + ".worktix"));
+							// DTSTAMP takes the entry's start time rather than the export time, so
+							// re-exporting the same entry writes identical lines.
+							sw.WriteLine("DTSTAMP:" + GenericMethods.GetUniversalDateTimeStamp(log.start));
+							sw.WriteLine("DTSTART:" + GenericMethods.GetUniversalDateTimeStamp(log.start));
+							sw.WriteLine("DTEND:" + GenericMethods.GetUniversalDateTimeStamp(log.to));
+							sw.WriteLine("SUMMARY:" + log.project.Name);
+							sw.WriteLine("CATEGORIES:" + log.activity);
+							// The COMMENT line is written only for non-empty notes; notes must not
+							// be null here.
+							if (log.notes.Length > 0)
+							{
+								sw.WriteLine("COMMENT:" + log.notes);
+							}
+							sw.WriteLine("CLASS:PRIVATE");
+							sw.WriteLine("END:VEVENT");							
+						}
+						sw.WriteLine("END:VCALENDAR");
+						sw.Flush();
+						sw.Close();
+					}
+					catch (Exception ex)
+					{
+						DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdICS_Click", "Error while exporting to ics. e=" + ex.ToString());
+						MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					}
+				}
+			}
+			else
+			{
+				MessageBox.Show("This feature is not available in this limited unlicensed copy of WorkTix. Please enter a valid license key to enable this feature.", "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		private void mnuSaveImage_Click(object sender, EventArgs e)
+		{
+			if (LicControl.IsPlusFeatureAvailable(settings.SettingsFileCreated))
+			{
+				sfdExportFile.FileName = "WorkTix-Chart-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".png";
+				sfdExportFile.Filter = "Portable Network Graphics|*.png";
+				sfdExportFile.DefaultExt = "png";
+				if (sfdExportFile.ShowDialog() == DialogResult.OK)
+				{
+					try
+					{
+						// The sender is the menu item; its owner must be a ContextMenuStrip for a
+						// chart to be found.
+						ToolStripItem tsi = sender as ToolStripItem;
+						if (tsi != null)
+						{
+							ContextMenuStrip m = tsi.Owner as ContextMenuStrip;
+							if (m != null)
+							{
+								// The context menu is shared by all charts, so its SourceControl
+								// tells which chart was right-clicked. If it matches none of the
+								// charts below, the file dialog has already been confirmed but
+								// nothing is saved and no message is shown.
+								Control control = m.SourceControl;
+								
+								// Compare referances
+								if (control.Equals(crtTotalTimePerProjectPerDay))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtTotalTimePerProjectPerDay to " + sfdExportFile.FileName);
+									crtTotalTimePerProjectPerDay.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);									
+								}
+								else if (control.Equals(crtTotalTimePerProjectPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtTotalTimePerProjectPie to " + sfdExportFile.FileName);
+									crtTotalTimePerProjectPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtTotalTimePerProjectPerActivity))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtTotalTimePerProjectPerActivity to " + sfdExportFile.FileName);
+									crtTotalTimePerProjectPerActivity.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtTotalTimePerActivityPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtTotalTimePerActivityPie to " + sfdExportFile.FileName);
+									crtTotalTimePerActivityPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtBillableTimePerProjectPerDay))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtBillableTimePerProjectPerDay to " + sfdExportFile.FileName);
+									crtBillableTimePerProjectPerDay.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtBillableAmountPerProject))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtBillableAmountPerProject to " + sfdExportFile.FileName);
+									crtBillableAmountPerProject.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtBillableAmountPerProjectPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtBillableAmountPerProjectPie to " + sfdExportFile.FileName);
+									crtBillableAmountPerProjectPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtBillableTimePerProjectPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtBillableTimePerProjectPie to " + sfdExportFile.FileName);
+									crtBillableTimePerProjectPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtPointsPerHourPerDay))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtPointsPerHourPerDay to " + sfdExportFile.FileName);
+									crtPointsPerHourPerDay.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtPointsPerHourPerProjectPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtPointsPerHourPerProjectPie to " + sfdExportFile.FileName);
+									crtPointsPerHourPerProjectPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtProductivityPointsPerProjectPerDay))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtProductivityPointsPerProjectPerDay to " + sfdExportFile.FileName);
+									crtProductivityPointsPerProjectPerDay.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtProductivityPointsPerProjectPie))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtProductivityPointsPerProjectPie to " + sfdExportFile.FileName);
+									crtProductivityPointsPerProjectPie.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+								else if (control.Equals(crtWindowCaptionsTimePieTop20))
+								{
+									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtWindowCaptionsTimePieTop20 to " + sfdExportFile.FileName);
+									crtWindowCaptionsTimePieTop20.SaveImage(sfdExportFile.FileName, ChartImageFormat.Png);
+								}
+							}
+						}	
+					}
+					catch (Exception ex)
+					{
+						DebugLog.Log(LOG_LEVEL.ERROR, this, "mnuSaveImage_Click", "Error while exporting chart to image. e=" + ex.ToString());
+						MessageBox.Show("Error while saving chart to file. Please make sure you have the required permissions to save the chart to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					}
+				}
+			}
+			else
+			{
+				MessageBox.Show("This feature is not available in this limited unlicensed copy of WorkTix. Please enter a valid license key to enable this feature.", "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		private void cmdSelect_Click(object sender, EventArgs e)
+		{
+			for (int i = 0; i < lstProjects.Items.Count; i++)
+			{
+				// Each change of Checked raises the list's check events once per item.
+				lstProjects.Items[i].Checked = true;
+			}
+		}
+
+		private void cmdDeselect_Click(object sender, EventArgs e)
+		{
+			for (int i = 0; i < lstProjects.Items.Count; i++)
+			{
+				lstProjects.Items[i].Checked = false;
+			}
+		}
+
+		#region "Generated"
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#endregion
+	}
+}
