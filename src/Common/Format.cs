@@ -16,7 +16,7 @@ namespace WorkTix.Common
         /// Exact gives clock style: "h:mm[:ss] h" from one hour up, else "mm:ss m". Hours include
         /// whole days, so 1 day 2 h 5 min gives "26:05 h".
         /// </summary>
-        public static string FormatTime(TimeSpan ts, bool exact, bool detailed)
+        public static string FormatTime(TimeSpan ts, bool exact, bool detailed = false)
         {
             // Rounds half seconds upward before formatting: 59.6 s becomes 1:00 and counts as a
             // full minute.
