@@ -147,6 +147,7 @@ namespace WorkTix.Common
 
 					// Save it to new file as if imported
 					p.GetProjectXML ().Save (GenericMethods.GetProjectFilePathInCatalog (p.Id));
+					p = new Project (GenericMethods.GetProjectFilePathInCatalog (p.Id));
 
 					// Load it to local memory and settings file
 					AddProject (p);
