@@ -246,8 +246,11 @@ namespace WorkTix.View
             frmInputBox frmInputBox = new frmInputBox("Rename Project", "Project Name:", project.Name, 1, 64);
             if (frmInputBox.ShowDialog(this) == DialogResult.OK)
             {
+                bool lastProject = settings.LastProjectName == project.Name;
                 project.Name = frmInputBox.GetResult();
                 settings.UpdateProject(project);
+                if (lastProject)
+                    settings.LastProjectName = project.Name;
                 fillProjects(project);
             }
         }

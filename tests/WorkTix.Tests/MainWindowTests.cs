@@ -60,9 +60,11 @@ namespace WorkTix.Tests
 
             click(frmMain, "mnuNewProject", name: "Beta");
             Assert.Equal("Beta", cboProject.Text);
+            settings.LastProjectName = "Beta";
             click(frmMain, "mnuRenameProject", name: "Aardvark");
             Assert.Equal(new[] { "Aardvark", "Alpha" }, cboProject.Items.Cast<string>());
             Assert.Equal("Aardvark", cboProject.Text);
+            Assert.Equal("Aardvark", new Settings().LastProjectName);
 
             Project removed = settings.Projects[0];
             click(frmMain, "mnuRemoveProject");
