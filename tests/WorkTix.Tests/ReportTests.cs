@@ -53,7 +53,7 @@ namespace WorkTix.Tests
         private static frmReport generate(Settings settings, DateTime start, DateTime end)
         {
             frmReport frmReport = new frmReport(settings, settings.Projects, start, end);
-            frmReport.Show();
+            Assert.Empty(RunWithDialogs(frmReport.Show));
             return frmReport;
         }
 
@@ -94,7 +94,7 @@ namespace WorkTix.Tests
             lstProjects.Items[1].Checked = true;
             Field<CheckBox>(frmReport, "chkSelectAllDates").Checked = true;
             Assert.False(dtpStartDate.Enabled);
-            Invoke(frmReport, "cmdGenerate_Click");
+            Assert.Empty(RunWithDialogs(() => Invoke(frmReport, "cmdGenerate_Click")));
             Assert.True(Field<TabControl>(frmReport, "tabControl1").Visible);
             Assert.Equal(new[] { "Date", "Beta" }, Field<ListView>(frmReport, "lstLogEntriesSummary").Columns.Cast<ColumnHeader>().Take(2).Select(i => i.Text));
             Assert.Equal(new[] { "3 h 0 min" }, row(Field<ListView>(frmReport, "lstLogEntriesSummary"), "Recorded Time").Take(1));
@@ -200,7 +200,7 @@ namespace WorkTix.Tests
 
             string[] text = File.ReadAllLines(txt);
             Assert.StartsWith("Project: Alpha", text[2]);
-            Assert.Contains(text, i => i.StartsWith("09:00 Meeting"));
+            Assert.Contains(text, i => i.StartsWith(day1.AddHours(9).ToShortTimeString() + " Meeting"));
             Assert.Contains(text, i => i.Trim().StartsWith("Amount") && i.EndsWith(money(60m)));
 
             string[] lines = File.ReadAllLines(csv);

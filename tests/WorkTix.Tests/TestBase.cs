@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using WorkTix.Common;
 using WorkTix.Model;
@@ -59,17 +60,20 @@ namespace WorkTix.Tests
         }
 
         /// <summary>
-        /// Runs the action while a timer answers each dialog it opens: a message box with its
-        /// first button (its text is returned), a file dialog with the given path, any other form
-        /// with answer.
+        /// Runs the action while each dialog it opens is answered: a message box with its first
+        /// button (its text is returned), a file dialog with the given path, any other form with
+        /// answer. A thread asks for the answers every 100 ms; a forms timer would follow the wall
+        /// clock, and a clock set back would hold the dialog open.
         /// </summary>
         protected static List<string> RunWithDialogs(Action action, string fileName = null, Action<Form> answer = null)
         {
             List<string> messages = new List<string>();
             List<Form> seen = Application.OpenForms.Cast<Form>().ToList();
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
+            bool done = false;
+            SendOrPostCallback tick = state =>
             {
+                if (done)
+                    return;
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(i => i.Visible && !seen.Contains(i)).ToList())
                 {
                     seen.Add(form);
@@ -87,15 +91,25 @@ namespace WorkTix.Tests
                         answer(form);
                 }
             };
-            timer.Start();
+            SynchronizationContext context = new WindowsFormsSynchronizationContext();
+            Thread asker = new Thread(() =>
+            {
+                while (!done)
+                {
+                    Thread.Sleep(100);
+                    context.Post(tick, null);
+                }
+            });
+            asker.IsBackground = true;
+            asker.Start();
             try
             {
                 action();
             }
             finally
             {
-                timer.Stop();
-                timer.Dispose();
+                done = true;
+                asker.Join();
             }
             return messages;
         }
