@@ -15,6 +15,8 @@ namespace WorkTix.Tests
         [Fact]
         public void XmlReadersFallBackOnMissingUnparsableOrOutOfRangeValues()
         {
+            // Format takes the current culture once, at its first use, which must not be under de-DE.
+            Assert.NotNull(Format.CurrentFormatProvider);
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             try

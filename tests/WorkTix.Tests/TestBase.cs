@@ -70,7 +70,7 @@ namespace WorkTix.Tests
             List<string> messages = new List<string>();
             List<Form> seen = Application.OpenForms.Cast<Form>().ToList();
             bool done = false;
-            SendOrPostCallback tick = state =>
+            MethodInvoker tick = () =>
             {
                 if (done)
                     return;
@@ -91,13 +91,15 @@ namespace WorkTix.Tests
                         answer(form);
                 }
             };
-            SynchronizationContext context = new WindowsFormsSynchronizationContext();
+            // Posted to a control of this thread, so the answers run on the thread of the dialogs.
+            Control receiver = new Control();
+            receiver.CreateControl();
             Thread asker = new Thread(() =>
             {
                 while (!done)
                 {
                     Thread.Sleep(100);
-                    context.Post(tick, null);
+                    receiver.BeginInvoke(tick);
                 }
             });
             asker.IsBackground = true;
