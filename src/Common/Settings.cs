@@ -320,6 +320,7 @@ namespace WorkTix.Common
 				// the save fails and the error is only logged.
 				Directory.CreateDirectory (dataFolder);
 				writeDefaultSettings ();
+				setStartWhenUserLogsIn ();
 			}
 			else
 			{
@@ -400,7 +401,7 @@ namespace WorkTix.Common
 									// An entry that fails to parse is skipped and dropped from the
 									// list. The next SaveSettings writes ProjectIDs without it,
 									// although the file stays in the catalog.
-									DebugLog.Log (LOG_LEVEL.FATAL, this, "readSettings", "Error loading project. e=" + e.ToString () + " projectFilePath=" + GenericMethods.GetProjectFilePathInCatalog (Guid.Parse (projectId))); 
+									DebugLog.Log (LOG_LEVEL.FATAL, this, "readSettings", "Error loading project. e=" + e.ToString () + " projectId=" + projectId); 
 								}
 							}
 						} 

@@ -99,8 +99,8 @@ namespace WorkTix.Model
 
             this.projectFilePath = projectFilePath;
             entriesLoaded = false;
-            // If the version is missing or not 1, every field keeps its default value (empty Guid,
-            // null name and logs) and only a log line records it.
+            // If the version is missing or not 1, the load is logged and fails with a FormatException,
+            // so no project of default values can be listed or saved over the file.
             if (doc != null && doc.Root.Element("Version") != null)
             {
                 if (doc.Root.Element("Version").Value == 1.ToString())
@@ -129,10 +129,16 @@ namespace WorkTix.Model
                     totalProductivityPoints = GenericMethods.GetDecimalFromXML(doc, "TotalProductivityPoints", 0, 1000000M, 0);
                 }
                 else
+                {
                     DebugLog.Log(LOG_LEVEL.FATAL, this, "Project", "Project file is of an incompatible version.");
+                    throw new FormatException("Project file is of an incompatible version.");
+                }
             }
             else
+            {
                 DebugLog.Log(LOG_LEVEL.FATAL, this, "Project", "Project file is of an incompatible version.");
+                throw new FormatException("Project file is of an incompatible version.");
+            }
         }
 
         /// <summary>
@@ -184,8 +190,20 @@ namespace WorkTix.Model
         {
             this.loadProjectEntries();
 
-            // Removal goes by reference equality and leaves the running totals unchanged.
-            this.logs.Remove(ple);
+            // Removal goes by reference equality and takes the entry back out of the running totals,
+            // as AddProjectLogEntry put it in.
+            if (this.logs.Remove(ple))
+            {
+                this.totalSeconds -= (int)((ple.to - ple.start).TotalSeconds);
+                this.totalSecondsPaused -= (int)ple.pauseIncluded.TotalSeconds;
+                if (ple.productivityPoints >= 0)
+                    this.totalProductivityPoints -= ple.productivityPoints;
+                if (ple.billableRate > 0)
+                {
+                    this.totalSecondsBillable -= (int)GenericMethods.GetActiveTime(ple).TotalSeconds;
+                    this.totalBillableAmount -= GenericMethods.CalculateBillableAmount(ple.billableRate, ple.billableRateType, GenericMethods.GetActiveTime(ple));
+                }
+            }
         }
 
         /// <summary>

@@ -196,11 +196,10 @@ namespace WorkTix.View
                             pl.productivityPoints.ToString("0", Format.CurrentFormatProvider) + " points"
                         }, 2, false);
                         // Points per hour is points divided by duration.TotalHours, so 30 points
-                        // over 1h30 shows 20. A zero duration divides by zero and, as double
-                        // arithmetic, yields infinity instead of throwing.
+                        // over 1h30 shows 20. A zero duration shows 0.
                         addItemToLogEntries(lastGroupName, new[] {
                             "Points per Hour",
-                            ((double)((double)pl.productivityPoints/duration.TotalHours)).ToString("0", Format.CurrentFormatProvider) + " points"
+                            (duration.TotalHours > 0 ? (double)pl.productivityPoints/duration.TotalHours : 0d).ToString("0", Format.CurrentFormatProvider) + " points"
                         }, 2, false);
                         // Points are added to the day total only while the checkbox is on, so the
                         // totals row reflects what is displayed.

@@ -146,8 +146,8 @@ namespace WorkTix.View
 
             // Get the average points per hour from each date
             var rates = selectedProjectsWithLogItems.SelectMany(i => i.GetLogEntries(startTime, endTime)).GroupBy(logs => logs.start.Date).Select(
-                g => new { Date = g.Key, Rate = (double)g.Where(i => i.productivityPoints > 0).Sum(i => i.productivityPoints) / g.Where(i => i.productivityPoints > 0).Sum(i => GenericMethods.GetActiveTime(i).TotalHours) }
-                ).ToList();
+                g => new { Date = g.Key, Points = (double)g.Where(i => i.productivityPoints > 0).Sum(i => i.productivityPoints), Hours = g.Where(i => i.productivityPoints > 0).Sum(i => GenericMethods.GetActiveTime(i).TotalHours) }
+                ).Select(x => new { Date = x.Date, Rate = x.Hours > 0 ? x.Points / x.Hours : 0d }).ToList();
 
             // Add all missing dates to the list
             foreach (DateTime dat in uniqueDates)
@@ -185,8 +185,8 @@ namespace WorkTix.View
         {
             crtPointsPerHourPerProjectPie.Series.Clear();
             var projects = selectedProjectsWithLogItems.SelectMany(i => i.GetLogEntries(startTime, endTime)).GroupBy(logs => logs.project.Name).Select(
-                g => new { ProjectName = g.Key, Rate = (double)g.Where(i => i.productivityPoints > 0).Sum(i => i.productivityPoints) / g.Where(i => i.productivityPoints > 0).Sum(i => GenericMethods.GetActiveTime(i).TotalHours) }
-                ).OrderByDescending(j => j.Rate).ToList();
+                g => new { ProjectName = g.Key, Points = (double)g.Where(i => i.productivityPoints > 0).Sum(i => i.productivityPoints), Hours = g.Where(i => i.productivityPoints > 0).Sum(i => GenericMethods.GetActiveTime(i).TotalHours) }
+                ).Select(x => new { ProjectName = x.ProjectName, Rate = x.Hours > 0 ? x.Points / x.Hours : 0d }).OrderByDescending(j => j.Rate).ToList();
 
             // Add Series
             Series series = prepareNewGraphSeries(SeriesChartType.Doughnut, "Average Points per Hour",

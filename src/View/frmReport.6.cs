@@ -24,10 +24,11 @@ namespace WorkTix.View
 			sfdExportFile.DefaultExt = "txt";			
 			if (sfdExportFile.ShowDialog() == DialogResult.OK)
 			{
+				TextWriter sw = null;
 				try
 				{
 					// The file is overwritten, not appended to.
-					TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+					sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
 					
 					sw.WriteLine("WorkTix Report Generated at " + DateTime.Now);
 					sw.WriteLine("");
@@ -95,6 +96,11 @@ namespace WorkTix.View
 					DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdTXT_Click", "Error while exporting to txt. e=" + ex.ToString());
 					MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
+				finally
+				{
+					if (sw != null)
+						sw.Close();
+				}
 			}
 		}
 
@@ -104,22 +110,23 @@ namespace WorkTix.View
 			// passes; otherwise only a warning is shown.
 			if (LicControl.IsPlusFeatureAvailable(settings.SettingsFileCreated))
 			{
-				// Fields are written as they are, without quoting.
+				// A field that holds the delimiter, a quote or a line break is quoted (csvField).
 				string delimiter = ";";
 				sfdExportFile.FileName = "WorkTix-Report-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".csv";
 				sfdExportFile.Filter = "CSV File|*.csv";
 				sfdExportFile.DefaultExt = "csv";
 				if (sfdExportFile.ShowDialog() == DialogResult.OK)
 				{
+					TextWriter sw = null;
 					try
 					{
-						TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+						sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
 						
 						// The header row ends with a line break after the last column; with no
 						// columns no header line is written at all.
 						for (int i = 0; i < lstLogEntriesSummary.Columns.Count; i++)
 						{
-							sw.Write(lstLogEntriesSummary.Columns[i].Text);
+							sw.Write(csvField(lstLogEntriesSummary.Columns[i].Text, delimiter));
 							if (i == lstLogEntriesSummary.Columns.Count - 1)
 							{
 								sw.WriteLine("");
@@ -136,7 +143,7 @@ namespace WorkTix.View
 							// than the header.
 							for (int k = 0; k < item.SubItems.Count; k++)
 							{
-								sw.Write(item.SubItems[k].Text);
+								sw.Write(csvField(item.SubItems[k].Text, delimiter));
 								if (k == item.SubItems.Count - 1)
 								{
 									sw.WriteLine("");
@@ -156,6 +163,11 @@ namespace WorkTix.View
 						DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdCSV_Click", "Error while exporting to csv. e=" + ex.ToString());
 						MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
+					finally
+					{
+						if (sw != null)
+							sw.Close();
+					}
 				}
 			}
 			else
@@ -173,9 +185,10 @@ namespace WorkTix.View
 				sfdExportFile.DefaultExt = "ics";
 				if (sfdExportFile.ShowDialog() == DialogResult.OK)
 				{
+					TextWriter sw = null;
 					try
 					{
-						TextWriter sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
+						sw = new StreamWriter(sfdExportFile.FileName, false); // false to rewrite file
 						
 						sw.WriteLine("BEGIN:VCALENDAR");
 						sw.WriteLine("VERSION:2.0");
@@ -191,19 +204,19 @@ namespace WorkTix.View
 							// The UID is built from hashes of the start time and the project name,
 							// so two entries of the same project with the same start get the same
 							// UID.
-							sw.WriteLine("UID:" + (GenericMethods.GetHashSha1(log.start.ToString()) + "." + GenericMethods.GetHashSha1(log.project.Name) + ".worktix"));
+							sw.WriteLine(icsContentLine("UID", GenericMethods.GetHashSha1(log.start.ToString()) + "." + GenericMethods.GetHashSha1(log.project.Name) + ".worktix"));
 							// DTSTAMP takes the entry's start time rather than the export time, so
 							// re-exporting the same entry writes identical lines.
 							sw.WriteLine("DTSTAMP:" + GenericMethods.GetUniversalDateTimeStamp(log.start));
 							sw.WriteLine("DTSTART:" + GenericMethods.GetUniversalDateTimeStamp(log.start));
 							sw.WriteLine("DTEND:" + GenericMethods.GetUniversalDateTimeStamp(log.to));
-							sw.WriteLine("SUMMARY:" + log.project.Name);
-							sw.WriteLine("CATEGORIES:" + log.activity);
+							sw.WriteLine(icsContentLine("SUMMARY", log.project.Name));
+							sw.WriteLine(icsContentLine("CATEGORIES", log.activity));
 							// The COMMENT line is written only for non-empty notes; notes must not
 							// be null here.
 							if (log.notes.Length > 0)
 							{
-								sw.WriteLine("COMMENT:" + log.notes);
+								sw.WriteLine(icsContentLine("COMMENT", log.notes));
 							}
 							sw.WriteLine("CLASS:PRIVATE");
 							sw.WriteLine("END:VEVENT");							
@@ -217,12 +230,50 @@ namespace WorkTix.View
 						DebugLog.Log(LOG_LEVEL.ERROR, this, "cmdICS_Click", "Error while exporting to ics. e=" + ex.ToString());
 						MessageBox.Show("Error while exporting to file. Please make sure you have the required permissions to write to " + sfdExportFile.FileName, "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
+					finally
+					{
+						if (sw != null)
+							sw.Close();
+					}
 				}
 			}
 			else
 			{
 				MessageBox.Show("This feature is not available in this limited unlicensed copy of WorkTix. Please enter a valid license key to enable this feature.", "WorkTix", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
+		}
+
+		/// <summary>
+		/// Quotes a CSV field that holds the delimiter, a quote or a line break, doubling its quotes.
+		/// </summary>
+		private static string csvField(string text, string delimiter)
+		{
+			if (text.Contains(delimiter) || text.Contains("\"") || text.Contains("\n") || text.Contains("\r"))
+				return "\"" + text.Replace("\"", "\"\"") + "\"";
+			return text;
+		}
+
+		/// <summary>
+		/// Builds an iCalendar content line (RFC 5545) with a TEXT value: backslashes, semicolons,
+		/// commas and line breaks are escaped, and the line is folded after 75 octets of UTF-8.
+		/// </summary>
+		private static string icsContentLine(string name, string value)
+		{
+			string line = name + ":" + value.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n");
+			System.Text.StringBuilder folded = new System.Text.StringBuilder();
+			int octets = 0;
+			foreach (char c in line)
+			{
+				int size = char.IsLowSurrogate(c) ? 0 : char.IsHighSurrogate(c) ? 4 : c < 0x80 ? 1 : c < 0x800 ? 2 : 3;
+				if (octets + size > 75)
+				{
+					folded.Append(Environment.NewLine + " ");
+					octets = 1;
+				}
+				folded.Append(c);
+				octets += size;
+			}
+			return folded.ToString();
 		}
 
 		private void mnuSaveImage_Click(object sender, EventArgs e)

@@ -160,8 +160,8 @@ namespace WorkTix.View
 
             // setting certain UI items visibility
             lstProjects.Visible = false;
-            // These are hidden before the try block and are not restored in the catch. If building
-            // fails, they stay hidden.
+            // These are hidden before the try block and shown again in the catch, so a failed
+            // generation can be retried or the window closed.
             cmdGenerate.Visible = false;
             cmdClose.Visible = false;
 
@@ -194,6 +194,9 @@ namespace WorkTix.View
                 DebugLog.Log(LOG_LEVEL.ERROR, this, "generateReport",
                     "Error generating report. e=" + e.ToString()
                 );
+                lstProjects.Visible = true;
+                cmdGenerate.Visible = true;
+                cmdClose.Visible = true;
                 MessageBox.Show("Error while generating report. " +
                                 "Please make sure the start and end date " +
                                 "and the selected projects are valid.",

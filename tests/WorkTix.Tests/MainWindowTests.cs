@@ -35,7 +35,7 @@ namespace WorkTix.Tests
             Settings settings = new Settings();
             Project project = new Project(Guid.NewGuid(), "Alpha");
             project.AddProjectLogEntry(Entry(project, DateTime.Now.AddHours(-5), 60, 0, "Meeting", 0, BILLABLE_RATE_TYPE.PerHour));
-            project.AddProjectLogEntry(Entry(project, DateTime.Now.AddHours(-2), 30, 0, "Reading", 0, BILLABLE_RATE_TYPE.PerHour));
+            project.AddProjectLogEntry(Entry(project, DateTime.Now.AddHours(-2), 30, 0, "Reading", 20m, BILLABLE_RATE_TYPE.PerHour, points: 3));
             settings.AddProject(project);
 
             frmMain frmMain = open(settings);
@@ -47,7 +47,12 @@ namespace WorkTix.Tests
             Assert.NotEqual(IntPtr.Zero, lstLogEntries.Handle);
             lstLogEntries.Items[0].Selected = true;
             Invoke(frmMain, "cmdRemoveEntry_Click");
-            Assert.Equal("Meeting", new Settings().Projects.Single().GetLogEntries(DateTime.MinValue, DateTime.MaxValue).Single().activity);
+            Project saved = new Settings().Projects.Single();
+            Assert.Equal("Meeting", saved.GetLogEntries(DateTime.MinValue, DateTime.MaxValue).Single().activity);
+            Assert.Equal(TimeSpan.FromMinutes(60), saved.TotalProjectTime);
+            Assert.Equal(TimeSpan.Zero, saved.TotalBillableProjectTime);
+            Assert.Equal(0m, saved.TotalBillableAmount);
+            Assert.Equal(0m, saved.TotalProjectProductivityPoints);
         }
 
         [Fact]

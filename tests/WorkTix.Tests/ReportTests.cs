@@ -32,7 +32,7 @@ namespace WorkTix.Tests
             alpha.AddProjectLogEntry(Entry(alpha, day1.AddHours(9), 90, 30, "Meeting", 60m, BILLABLE_RATE_TYPE.PerHour, "agenda", 6));
             alpha.AddProjectLogEntry(Entry(alpha, day2.AddHours(10), 30, 0, "Travel Time", 25m, BILLABLE_RATE_TYPE.PerLogEntry));
             beta.AddProjectLogEntry(Entry(beta, day1.AddHours(13), 60, 0, "Reading", 0m, BILLABLE_RATE_TYPE.PerHour));
-            beta.AddProjectLogEntry(Entry(beta, day2.AddHours(14), 120, 0, "Meeting", 40m, BILLABLE_RATE_TYPE.PerHour, "review", 10));
+            beta.AddProjectLogEntry(Entry(beta, day2.AddHours(14), 120, 0, "Meeting", 40m, BILLABLE_RATE_TYPE.PerHour, "review, budget; plan\nnext steps for the quarterly hosting and the support contract", 10));
             settings.AddProject(alpha);
             settings.AddProject(beta);
             return settings;
@@ -114,15 +114,19 @@ namespace WorkTix.Tests
 
             frmReport opened = null;
             string[] dates = null;
+            double[] rates = null;
             RunWithDialogs(() => Field<ToolStripMenuItem>(frmMain, "mnuReportToday").PerformClick(), answer: form =>
             {
                 opened = (frmReport)form;
                 dates = Field<ListView>(opened, "lstLogEntriesSummary").Items.Cast<ListViewItem>().Select(i => i.Text).Take(1).ToArray();
+                rates = Field<Chart>(opened, "crtPointsPerHourPerDay").Series[0].Points.Concat(Field<Chart>(opened, "crtPointsPerHourPerProjectPie").Series[0].Points).Select(i => i.YValues[0]).ToArray();
                 form.Close();
             });
 
             Assert.NotNull(opened);
             Assert.Equal(new[] { DateTime.Today.ToShortDateString() }, dates);
+            // An entry without points gives a rate of 0 per day and per project.
+            Assert.Equal(new[] { 0.0, 0.0 }, rates);
         }
 
         [Fact]
@@ -211,7 +215,8 @@ namespace WorkTix.Tests
             Assert.Equal(4, calendar.Split('\n').Count(i => i.StartsWith("BEGIN:VEVENT")));
             Assert.Contains("DTSTART:" + GenericMethods.GetUniversalDateTimeStamp(day1.AddHours(9)), calendar);
             Assert.Contains("DTEND:" + GenericMethods.GetUniversalDateTimeStamp(day1.AddHours(10).AddMinutes(30)), calendar);
-            Assert.Contains("COMMENT:review", calendar);
+            Assert.Contains("COMMENT:review\\, budget\\; plan\\nnext steps for the quarterly hosting and the support contract", calendar.Replace(Environment.NewLine + " ", ""));
+            Assert.All(calendar.Split(new[] { Environment.NewLine }, StringSplitOptions.None), i => Assert.InRange(i.Length, 0, 75));
 
             using (Image image = Image.FromFile(png))
                 Assert.True(image.Width > 0);

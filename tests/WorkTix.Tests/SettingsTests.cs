@@ -29,6 +29,10 @@ namespace WorkTix.Tests
             Assert.True(Math.Abs((reloaded.SettingsFileCreated - settings.SettingsFileCreated).TotalSeconds) < 1);
             Assert.True(File.Exists(SettingsFile + ".bak"));
             Assert.True(File.Exists(GenericMethods.GetProjectFilePathInCatalog(reloaded.Projects[0].Id) + ".bak"));
+
+            // An id that is no GUID is skipped, and the projects after it still load.
+            File.WriteAllText(SettingsFile, File.ReadAllText(SettingsFile).Replace("<ProjectIDs>", "<ProjectIDs><ProjectID>not-a-guid</ProjectID>"));
+            Assert.Equal("Alpha", new Settings().Projects.Single().Name);
         }
 
         [Fact]
@@ -69,6 +73,11 @@ namespace WorkTix.Tests
             Assert.Equal("agenda", entries[0].notes);
             Assert.Equal(BILLABLE_RATE_TYPE.PerLogEntry, entries[1].billableRateType);
             Assert.Same(loaded, entries[0].project);
+
+            // A file of another version is refused, so no project of defaults is saved over it.
+            string path = GenericMethods.GetProjectFilePathInCatalog(project.Id);
+            File.WriteAllText(path, File.ReadAllText(path).Replace("<Version>1</Version>", "<Version>2</Version>"));
+            Assert.Throws<FormatException>(() => new Project(path));
         }
     }
 }
