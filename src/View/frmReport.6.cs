@@ -7,6 +7,7 @@ using WorkTix.Common;
 using WorkTix.License;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace WorkTix.View
@@ -260,7 +261,7 @@ namespace WorkTix.View
 		private static string icsContentLine(string name, string value)
 		{
 			string line = name + ":" + value.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\n");
-			System.Text.StringBuilder folded = new System.Text.StringBuilder();
+			StringBuilder folded = new StringBuilder();
 			int octets = 0;
 			foreach (char c in line)
 			{
