@@ -16,10 +16,7 @@ namespace WorkTix.View
 	{
 		private void cmdTXT_Click(object sender, EventArgs e)
 		{
-			string s1 = "   ";
-			string s2 = "      ";
-			string s3 = "         ";
-			string[] arr = {s1, s2, s3};
+			string[] indents = {"   ", "      ", "         "};
 			sfdExportFile.FileName = "WorkTix-Report-" + GenericMethods.GetUniversalDateTimeStamp(DateTime.Now) + ".txt";
 			sfdExportFile.Filter = "Text File|*.txt";
 			sfdExportFile.DefaultExt = "txt";			
@@ -35,23 +32,23 @@ namespace WorkTix.View
 					sw.WriteLine("");
 					
 					// Calculate maximum width
-					int i = 0;
-					// i ends as the longest indented item text; with no items it stays 0 and
-					// nothing is padded.
+					int maxWidth = 0;
+					// maxWidth ends as the longest indented item text; with no items it stays 0
+					// and nothing is padded.
 					foreach (ListViewItem item in lstLogEntriesDetailed.Items)
 					{
 						int width = item.Text.Length;
 						if (item.IndentCount > 0)
 						{
 							// Indent levels 1, 2 and 3 map to 3, 6 and 9 spaces; only IndentCount
-							// 0 to 3 is supported by arr. For example, "Coding" at level 2 has
+							// 0 to 3 is supported by indents. For example, "Coding" at level 2 has
 							// width 6 + 6 = 12.
-							width += arr[item.IndentCount - 1].Length;
+							width += indents[item.IndentCount - 1].Length;
 						}
 						
-						if (width > i)
+						if (width > maxWidth)
 						{
-							i = width;
+							maxWidth = width;
 						}
 					}
 					
@@ -60,14 +57,14 @@ namespace WorkTix.View
 					string indentation = "";
 					foreach (ListViewGroup group in lstLogEntriesDetailed.Groups)
 					{
-						// The project header is padded with dashes to the widest item width i. A
-						// header longer than i is written unpadded.
-						sw.WriteLine(("Project: " + group.Name).PadRight(i, '-'));
+						// The project header is padded with dashes to the widest item width
+						// maxWidth. A header longer than maxWidth is written unpadded.
+						sw.WriteLine(("Project: " + group.Name).PadRight(maxWidth, '-'));
 						foreach (ListViewItem item in group.Items)
 						{
 							if (item.IndentCount > 0)
 							{
-								indentation = arr[item.IndentCount - 1];
+								indentation = indents[item.IndentCount - 1];
 							}
 							else
 							{
@@ -77,14 +74,14 @@ namespace WorkTix.View
 							// Items with more than two sub-items are not written.
 							if (item.SubItems.Count == 2)
 							{
-								// The text column is left-aligned to i characters and followed by
-								// one space, so values line up. With i = 12, "      Coding" fills
-								// the column exactly and its value starts at column 14.
-								sw.WriteLine(string.Format("{0,-" + i + "} {1}", indentation + item.Text, item.SubItems[1].Text));
+								// The text column is left-aligned to maxWidth characters and followed
+								// by one space, so values line up. With maxWidth = 12, "      Coding"
+								// fills the column exactly and its value starts at column 14.
+								sw.WriteLine(string.Format("{0,-" + maxWidth + "} {1}", indentation + item.Text, item.SubItems[1].Text));
 							}
 							else if (item.SubItems.Count == 1)
 							{
-								sw.WriteLine(string.Format("{0,-" + i + "}", indentation + item.Text));
+								sw.WriteLine(string.Format("{0,-" + maxWidth + "}", indentation + item.Text));
 							}
 						}
 					}
@@ -290,19 +287,19 @@ namespace WorkTix.View
 					{
 						// The sender is the menu item; its owner must be a ContextMenuStrip for a
 						// chart to be found.
-						ToolStripItem tsi = sender as ToolStripItem;
-						if (tsi != null)
+						ToolStripItem menuItem = sender as ToolStripItem;
+						if (menuItem != null)
 						{
-							ContextMenuStrip m = tsi.Owner as ContextMenuStrip;
-							if (m != null)
+							ContextMenuStrip menu = menuItem.Owner as ContextMenuStrip;
+							if (menu != null)
 							{
 								// The context menu is shared by all charts, so its SourceControl
 								// tells which chart was right-clicked. If it matches none of the
 								// charts below, the file dialog has already been confirmed but
 								// nothing is saved and no message is shown.
-								Control control = m.SourceControl;
+								Control control = menu.SourceControl;
 								
-								// Compare referances
+								// Compare references
 								if (control.Equals(crtTotalTimePerProjectPerDay))
 								{
 									DebugLog.Log(LOG_LEVEL.DEBUG, this, "mnuSaveImage_Click", "Exporting chart crtTotalTimePerProjectPerDay to " + sfdExportFile.FileName);
