@@ -19,7 +19,7 @@ namespace WorkTix.View
             // A project stays in this list only if it has at least one log entry inside the range.
             // It calls GetLogEntries once per project, so entries are fetched again by each of the
             // three queries.
-            selectedProjectsWithLogItems = selectedProjects.Where(i => i.GetLogEntries(startTime, endTime).Count > 0).Select(proj => proj).ToList();
+            selectedProjectsWithLogItems = selectedProjects.Where(i => i.GetLogEntries(startTime, endTime).Count > 0).ToList();
             // Grouping by the full start timestamp and then taking the date can yield the same day
             // several times, so Distinct is what makes each calendar day appear once.
             uniqueDates = selectedProjects.SelectMany(i => i.GetLogEntries(startTime, endTime)).GroupBy(logs => logs.start).Select(g => g.Key.Date).Distinct().OrderBy(i => i.Date).ToList();

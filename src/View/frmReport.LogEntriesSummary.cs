@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Model = WorkTix.Model;
-using Common = WorkTix.Common;
-using WorkTix.Controller;
 using WorkTix.Common;
 using WorkTix.Model;
 
@@ -33,7 +30,7 @@ namespace WorkTix.View
                 lstLogEntriesSummary.Columns.Add(project.Name);
                 // Each day's active time is summed in seconds and cast to int, so fractions of a
                 // second are dropped. For example, 90.7 s plus 30.6 s gives 121 s.
-                var pairs =
+                var dayTimes =
                     project.GetLogEntries(startTime, endTime)
                         .GroupBy(logs => logs.start.Date)
                         .Select(g => new { Date = g.Key, Time = new TimeSpan(0, 0, (int)g.Sum(i => Common.GenericMethods.GetActiveTime(i).TotalSeconds)) })
@@ -43,8 +40,8 @@ namespace WorkTix.View
                 // above and the key here must use the same format. A date with no entries for this
                 // project gets an empty cell, which keeps later columns aligned.
                 foreach (ListViewItem item in lstLogEntriesSummary.Items)
-                    if (pairs.Exists(j => j.Date.ToShortDateString().Equals(item.Text)))
-                        item.SubItems.Add(Format.FormatTime(pairs.Find(k => k.Date.ToShortDateString().Equals(item.Text)).Time, !settings.DisplayTimeRounded));
+                    if (dayTimes.Exists(j => j.Date.ToShortDateString().Equals(item.Text)))
+                        item.SubItems.Add(Format.FormatTime(dayTimes.Find(k => k.Date.ToShortDateString().Equals(item.Text)).Time, !settings.DisplayTimeRounded));
                     else
                         item.SubItems.Add("");
             }
@@ -90,7 +87,7 @@ namespace WorkTix.View
 
                 // Per-project totals are grouped by project name and matched to columns by header
                 // text. Two selected projects with the same name are merged into one group.
-                var myValues = selectedProjects.SelectMany(i => i.GetLogEntries(startTime, endTime)).GroupBy(logs => logs.project.Name)
+                var projectTotals = selectedProjects.SelectMany(i => i.GetLogEntries(startTime, endTime)).GroupBy(logs => logs.project.Name)
                     .Select(g => new
                     {
                         ProjectName = g.Key,
@@ -104,36 +101,36 @@ namespace WorkTix.View
                     .ToList();
 
                 // The bold font keeps the list's existing style and adds Bold to it.
-                Font tmpFont = new Font(lstLogEntriesSummary.Font, lstLogEntriesSummary.Font.Style | System.Drawing.FontStyle.Bold);
-                lstLogEntriesSummary.Items.Add("Recorded Time").Font = tmpFont;
-                lstLogEntriesSummary.Items.Add("Recorded Billable Time").Font = tmpFont;
-                lstLogEntriesSummary.Items.Add("Total Time (including paused time)").Font = tmpFont;
-                lstLogEntriesSummary.Items.Add("Billable Amount").Font = tmpFont;
+                Font boldFont = new Font(lstLogEntriesSummary.Font, lstLogEntriesSummary.Font.Style | System.Drawing.FontStyle.Bold);
+                lstLogEntriesSummary.Items.Add("Recorded Time").Font = boldFont;
+                lstLogEntriesSummary.Items.Add("Recorded Billable Time").Font = boldFont;
+                lstLogEntriesSummary.Items.Add("Total Time (including paused time)").Font = boldFont;
+                lstLogEntriesSummary.Items.Add("Billable Amount").Font = boldFont;
                 // All five total rows are always added, even when productivity points are off,
                 // because the loop below addresses them as Count-5 to Count-1. With points off,
                 // the fifth row is left blank.
-                lstLogEntriesSummary.Items.Add((chkShowProductivityPoints.Checked) ? "Productivity Points" : "").Font = tmpFont;
+                lstLogEntriesSummary.Items.Add((chkShowProductivityPoints.Checked) ? "Productivity Points" : "").Font = boldFont;
 
                 // Columns are walked in display order, and every column except Date adds exactly
                 // one cell to each of the five total rows. This keeps each value under its header.
                 // Project columns get per-project totals, and each total column gets its grand
                 // total on its own row only.
                 foreach (ColumnHeader item in lstLogEntriesSummary.Columns)
-                    if (myValues.Exists(i => i.ProjectName.Equals(item.Text)))
+                    if (projectTotals.Exists(i => i.ProjectName.Equals(item.Text)))
                     {
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add(Format.FormatTime(myValues.Find(k => k.ProjectName.Equals(item.Text)).TimeWithOutPause, !settings.DisplayTimeRounded));
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add(Format.FormatTime(myValues.Find(k => k.ProjectName.Equals(item.Text)).BillableTime, !settings.DisplayTimeRounded));
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add(Format.FormatTime(myValues.Find(k => k.ProjectName.Equals(item.Text)).TimeWithPause, !settings.DisplayTimeRounded));
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add(myValues.Find(k => k.ProjectName.Equals(item.Text)).BillableAmount.ToString("c", Common.Format.CurrentFormatProvider));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add(Format.FormatTime(projectTotals.Find(k => k.ProjectName.Equals(item.Text)).TimeWithOutPause, !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add(Format.FormatTime(projectTotals.Find(k => k.ProjectName.Equals(item.Text)).BillableTime, !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add(Format.FormatTime(projectTotals.Find(k => k.ProjectName.Equals(item.Text)).TimeWithPause, !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add(projectTotals.Find(k => k.ProjectName.Equals(item.Text)).BillableAmount.ToString("c", Common.Format.CurrentFormatProvider));
                         // When productivity points are off, this still adds an empty cell so the
                         // fifth row keeps its column count.
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add((chkShowProductivityPoints.Checked) ? myValues.Find(k => k.ProjectName.Equals(item.Text)).ProductivityPoints.ToString("0", Common.Format.CurrentFormatProvider) : "");
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add((chkShowProductivityPoints.Checked) ? projectTotals.Find(k => k.ProjectName.Equals(item.Text)).ProductivityPoints.ToString("0", Common.Format.CurrentFormatProvider) : "");
                     }
                     else if (item.Text == "Recorded Time")
                     {
                         // Grand totals are summed from the per-project figures, which were already
                         // truncated to whole seconds.
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)myValues.Sum(k => k.TimeWithOutPause.TotalSeconds)), !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)projectTotals.Sum(k => k.TimeWithOutPause.TotalSeconds)), !settings.DisplayTimeRounded));
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add("");
@@ -142,7 +139,7 @@ namespace WorkTix.View
                     else if (item.Text == "Recorded Billable Time")
                     {
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add("");
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)myValues.Sum(k => k.BillableTime.TotalSeconds)), !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)projectTotals.Sum(k => k.BillableTime.TotalSeconds)), !settings.DisplayTimeRounded));
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add("");
@@ -151,7 +148,7 @@ namespace WorkTix.View
                     {
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add("");
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)myValues.Sum(k => k.TimeWithPause.TotalSeconds)), !settings.DisplayTimeRounded));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add(Format.FormatTime(new TimeSpan(0, 0, (int)projectTotals.Sum(k => k.TimeWithPause.TotalSeconds)), !settings.DisplayTimeRounded));
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add("");
                     }
@@ -160,7 +157,7 @@ namespace WorkTix.View
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 5].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add("");
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add(myValues.Sum(k => k.BillableAmount).ToString("c", Common.Format.CurrentFormatProvider));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add(projectTotals.Sum(k => k.BillableAmount).ToString("c", Common.Format.CurrentFormatProvider));
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add("");
                     }
                     else if (item.Text == "Productivity Points")
@@ -169,7 +166,7 @@ namespace WorkTix.View
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 4].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 3].SubItems.Add("");
                         lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 2].SubItems.Add("");
-                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add(myValues.Sum(k => k.ProductivityPoints).ToString("0", Common.Format.CurrentFormatProvider));
+                        lstLogEntriesSummary.Items[lstLogEntriesSummary.Items.Count - 1].SubItems.Add(projectTotals.Sum(k => k.ProductivityPoints).ToString("0", Common.Format.CurrentFormatProvider));
                     }
                     else if (item.Text == "Date")
                         continue;
