@@ -405,7 +405,7 @@ namespace WorkTix.View
             this.chkShowTotals.TabIndex = 0;
             this.chkShowTotals.Text = "Show Totals";
             this.chkShowTotals.UseVisualStyleBackColor = true;
-            this.chkShowTotals.CheckedChanged += new EventHandler(this.chkShowTotalsPerDay_CheckedChanged);
+            this.chkShowTotals.CheckedChanged += new EventHandler(this.chkShowTotals_CheckedChanged);
             // 
             // chkShowProductivityPoints
             // 

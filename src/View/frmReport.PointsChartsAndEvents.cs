@@ -139,7 +139,7 @@ namespace WorkTix.View
 
         }
 
-        private void renderProductivityPointsRatePerProjectPerDay()
+        private void renderProductivityPointsRatePerDay()
         {
             crtPointsPerHourPerDay.Series.Clear();
 
@@ -218,7 +218,7 @@ namespace WorkTix.View
             // does not stack old data.
             renderProductivityPointsPerProjectPerDay();
             renderProjectProductivityPointsTotalsPie();
-            renderProductivityPointsRatePerProjectPerDay();
+            renderProductivityPointsRatePerDay();
             renderProductivityPointsRatePerProjectPie();
         }
 
@@ -228,14 +228,14 @@ namespace WorkTix.View
             crtWindowCaptionsTimePieTop20.Series.Clear();
             // "Windows Desktop" is excluded inside each group, not before grouping. That caption
             // still forms a group with a time of 0, and it can take one of the 20 places.
-            var projects = selectedProjectsWithLogItems.SelectMany(i => i.GetLogEntries(startTime, endTime).SelectMany(j => j.windowCaptions)).GroupBy(captions => captions.caption).Select(
+            var captionTimes = selectedProjectsWithLogItems.SelectMany(i => i.GetLogEntries(startTime, endTime).SelectMany(j => j.windowCaptions)).GroupBy(captions => captions.caption).Select(
                 g => new { Caption = g.Key, Time = g.Where(i => i.caption != "Windows Desktop").Sum(i => i.duration) }
                 ).OrderByDescending(j => j.Time).Take(20).ToList();
 
             // Add Series
             Series series = prepareNewGraphSeries(SeriesChartType.Doughnut, "Logged Time per Window Caption",
-                projects.Select(x => x.Caption).ToList(),
-                projects.Select(y => y.Time).ToList()
+                captionTimes.Select(x => x.Caption).ToList(),
+                captionTimes.Select(y => y.Time).ToList()
                 );
             // These properties are appended to the existing string. Slices under 2% of the
             // doughnut are collected into one exploded slice.

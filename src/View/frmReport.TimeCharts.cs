@@ -15,7 +15,7 @@ namespace WorkTix.View
     {
         #region Controls
 
-        private void chkShowTotalsPerDay_CheckedChanged(object sender, EventArgs e)
+        private void chkShowTotals_CheckedChanged(object sender, EventArgs e)
         {
             // The report is redrawn only after one has been generated, so toggling the box before
             // the first run does not render an empty report.
@@ -372,7 +372,7 @@ namespace WorkTix.View
 
             foreach (var project in selectedProjectsWithLogItems)
             {
-                var times = project.GetLogEntries(startTime, endTime)
+                var amounts = project.GetLogEntries(startTime, endTime)
                                 .GroupBy(logs => logs.start.Date)
                                 .Select(g => new
                                 {
@@ -382,15 +382,15 @@ namespace WorkTix.View
                                 .ToList();
 
                 foreach (var dat in uniqueDates)
-                    if (!times.Any(i => i.Date.Equals(dat)))
-                        times.Add(new { Date = dat, BillableAmount = 0.0 });
+                    if (!amounts.Any(i => i.Date.Equals(dat)))
+                        amounts.Add(new { Date = dat, BillableAmount = 0.0 });
 
-                times = times.OrderBy(x => x.Date).ToList();
+                amounts = amounts.OrderBy(x => x.Date).ToList();
                 var series = prepareNewGraphSeries
                 (
                     SeriesChartType.StackedColumn, project.Name,
-                    times.Select(x => x.Date).ToList(),
-                    times.Select(y => y.BillableAmount).ToList()
+                    amounts.Select(x => x.Date).ToList(),
+                    amounts.Select(y => y.BillableAmount).ToList()
                 );
 
                 // Amounts are labelled from 10 currency units up, formatted with the application's
