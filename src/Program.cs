@@ -37,15 +37,15 @@ namespace WorkTix
             if (args != null && args.Length > 0 && args[0].ToLower().Contains("trace"))
                 DebugLog.minimumLogLevel = LOG_LEVEL.TRACE;
 
-            Settings Settings = new Settings();
+            Settings settings = new Settings();
             // With no projects yet, the welcome dialog runs modally before the main form opens.
-            if (Settings.Projects.Count == 0)
+            if (settings.Projects.Count == 0)
             {
-                frmWelcome frmWelcome = new frmWelcome(Settings);
+                frmWelcome frmWelcome = new frmWelcome(settings);
                 frmWelcome.ShowDialog();
             }
 
-            frmMain frmMain = new frmMain(Settings);
+            frmMain frmMain = new frmMain(settings);
             Application.Run(frmMain);
         }
     }

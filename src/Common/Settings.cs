@@ -342,7 +342,7 @@ namespace WorkTix.Common
 				XDocument xdoc = XDocument.Load (filePath);
 				if (xdoc.Root.Element ("Version") != null)
 				{
-					if (xdoc.Root.Element ("Version").Value == 1.ToString ())
+					if (xdoc.Root.Element ("Version").Value == SETTINGS_FILE_LAYOUT_VERSION.ToString ())
 					{
 						// Timestamps are stored as whole seconds since OFFSET_DATETIME. For
 						// example, 2014-12-02 00:00:10 is stored as 86410. A missing or
@@ -359,8 +359,8 @@ namespace WorkTix.Common
 						logProductivityPoints = GenericMethods.GetBoolFromXML (xdoc, "LogProductivityPoints", false);
 						// The accepted range is the smallest to the largest defined
 						// WINDOWS_CAPTION_LOG value, so adding enum members widens it
-						// automatically. A value outside that range falls back to 1.
-						logWindowCaptions = (WINDOWS_CAPTION_LOG)GenericMethods.GetIntFromXML (xdoc, "LogWindowCaptions", (int)Enum.GetValues (typeof(WINDOWS_CAPTION_LOG)).Cast<WINDOWS_CAPTION_LOG> ().Min (), (int)Enum.GetValues (typeof(WINDOWS_CAPTION_LOG)).Cast<WINDOWS_CAPTION_LOG> ().Max (), 1);
+						// automatically. A value outside that range falls back to Complete.
+						logWindowCaptions = (WINDOWS_CAPTION_LOG)GenericMethods.GetIntFromXML (xdoc, "LogWindowCaptions", (int)Enum.GetValues (typeof(WINDOWS_CAPTION_LOG)).Cast<WINDOWS_CAPTION_LOG> ().Min (), (int)Enum.GetValues (typeof(WINDOWS_CAPTION_LOG)).Cast<WINDOWS_CAPTION_LOG> ().Max (), (int)WINDOWS_CAPTION_LOG.Complete);
 						autoPauseWhenInactiveMinutes = GenericMethods.GetIntFromXML (xdoc, "AutoPauseWhenInactiveMinutes", 0, 300, 5);
 						resumeWhenActiveAgain = GenericMethods.GetBoolFromXML (xdoc, "ResumeWhenActiveAgain", false);
 						remindMeWhenNotLogging = GenericMethods.GetBoolFromXML (xdoc, "RemindMeWhenNotLogging", true);
@@ -380,8 +380,8 @@ namespace WorkTix.Common
 						// Load Projects
 						if (xdoc.Root.Element ("ProjectIDs") != null)
 						{
-							var ProjectIDs = xdoc.Root.Element ("ProjectIDs").Descendants ("ProjectID").Select (i => i.Value).ToList ();
-							foreach (string projectId in ProjectIDs)
+							var projectIds = xdoc.Root.Element ("ProjectIDs").Descendants ("ProjectID").Select (i => i.Value).ToList ();
+							foreach (string projectId in projectIds)
 							{
 								try
 								{
@@ -484,7 +484,7 @@ namespace WorkTix.Common
 				// Element names must match the keys read in readSettings. Renaming one silently
 				// resets that setting to its default on the next load.
 				xdoc.Add (new XElement ("Settings",
-					new XElement ("Version", 1),
+					new XElement ("Version", SETTINGS_FILE_LAYOUT_VERSION),
 					new XElement ("SettingsFileCreated", (settingsFileCreated - Settings.OFFSET_DATETIME).TotalSeconds.ToString ("0", Format.DefaultFormatProvider)),
 					new XElement ("SettingsFileLastSaved", (settingsFileLastSaved - Settings.OFFSET_DATETIME).TotalSeconds.ToString ("0", Format.DefaultFormatProvider)),
 					new XElement ("AutoSaveLogsMinutes", autoSaveLogsMinutes),

@@ -112,15 +112,15 @@ namespace WorkTix.Model
                     // missing or out of range it defaults to now.
                     created = Settings.OFFSET_DATETIME.AddSeconds(GenericMethods.GetDoubleFromXML(doc, "Created", 0, double.MaxValue, DateTime.Now.Subtract(Settings.OFFSET_DATETIME).TotalSeconds));
                     // Status is clamped to the smallest and largest defined PROJECT_STATUS values,
-                    // with 1 as the fallback.
+                    // with Active as the fallback.
                     status = (PROJECT_STATUS)GenericMethods.GetIntFromXML(doc, "Status", (int)Enum.GetValues(typeof(PROJECT_STATUS)).Cast<PROJECT_STATUS>().Min(),
-                                                                                          (int)Enum.GetValues(typeof(PROJECT_STATUS)).Cast<PROJECT_STATUS>().Max(), 1);
+                                                                                          (int)Enum.GetValues(typeof(PROJECT_STATUS)).Cast<PROJECT_STATUS>().Max(), (int)PROJECT_STATUS.Active);
                     lastActivity = GenericMethods.GetStringFromXML(doc, "LastActivity", "");
                     // A stored rate outside 0..10000 falls back to 0; totals below are clamped the
                     // same way to 0..1000000 or 0..int.MaxValue.
                     lastBillableRate = GenericMethods.GetDecimalFromXML(doc, "LastBillableRate", 0, 10000M, 0);
                     lastBillableRateType = (BILLABLE_RATE_TYPE)GenericMethods.GetIntFromXML(doc, "LastBillableRateType", (int)Enum.GetValues(typeof(BILLABLE_RATE_TYPE)).Cast<BILLABLE_RATE_TYPE>().Min(),
-                                                                                                                          (int)Enum.GetValues(typeof(BILLABLE_RATE_TYPE)).Cast<BILLABLE_RATE_TYPE>().Max(), 0);
+                                                                                                                          (int)Enum.GetValues(typeof(BILLABLE_RATE_TYPE)).Cast<BILLABLE_RATE_TYPE>().Max(), (int)BILLABLE_RATE_TYPE.PerHour);
 
                     totalSeconds = GenericMethods.GetIntFromXML(doc, "TotalSeconds", 0, int.MaxValue, 0);
                     totalSecondsPaused = GenericMethods.GetIntFromXML(doc, "TotalSecondsPaused", 0, int.MaxValue, 0);
